@@ -73,5 +73,14 @@ namespace ZentaRia.Tests
             Assert.Contains("<span class=cur>3</span>", text);
             Assert.EndsWith("<a href='/list.aspx?q=a&amp;page=6'><img src=last.png></img></a></div>", text);
         }
+
+        [Fact]
+        public void OnLoad_ParaNameWithCapitals_IsLeftOutOfLinks()
+        {
+            string text = Load("q=a&Page=3", 57, p => p.ParaName = "Page").Text;
+
+            Assert.Equal(9, text.Split(new[] { "<a " }, StringSplitOptions.None).Length - 1);
+            Assert.Equal(9, text.Split(new[] { "Page=" }, StringSplitOptions.None).Length - 1);
+        }
     }
 }

@@ -257,7 +257,7 @@ namespace ZentaRia.Component
             {
                 if (para != null )
                 {
-                    if (para.ToLower() != ParaName)
+                    if (para.ToLower() != ParaName.ToLower())
                     {
                         getValues.Append(string.Format("{0}={1}&", HttpUtility.UrlEncode(para), HttpUtility.UrlEncode(http.Request.QueryString[para])));
                     }
