@@ -48,10 +48,15 @@ namespace ZentaRia.Tests
         }
 
         [Fact]
-        public void OnLoad_NoBarForOnePage_BlankPageIsFirst()
+        public void OnLoad_NoBarForOnePageOrNoHandler_BlankPageIsFirst()
         {
             Assert.Empty(Load("page=3", 10).Text);
             Assert.StartsWith("<div><span>1</span>" + Link(2, "2"), Load("q=a&page=", 57).Text);
+
+            // 没有订阅 PageChanging 的控件
+            Pager alone = new Pager();
+            alone.RaiseLoad();
+            Assert.Empty(alone.Text);
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace ZentaRia.Component
             currentRecord = pageSize * (PageIndex - 1);
 
             //在页面读取时调用的代理
-            PageChanging(this, e);
+            PageChanging?.Invoke(this, e);
             LoadControl();
         }
         public int PageSize
