@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 using System.Collections.Generic;
-using StringBuilder = System.Text.StringBuilder;
 using System.Text;
 using System.Web.UI.WebControls;
 namespace ZentaRia.Component
