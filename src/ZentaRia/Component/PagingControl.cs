@@ -292,7 +292,7 @@ namespace ZentaRia.Component
         /// <summary>
         /// 初始化对应的参数
         /// </summary>
-        private void Initializtion()
+        private void Initialization()
         {
             GetUrl();
 
@@ -350,7 +350,7 @@ namespace ZentaRia.Component
                 return;
             }
 
-            Initializtion();
+            Initialization();
             LoadControl(AddATarget());
         }
 
