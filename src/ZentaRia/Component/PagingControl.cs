@@ -16,7 +16,7 @@ namespace ZentaRia.Component
     public class PagingControl : Literal 
     {
         private int pageSize = 10; //每页记录数
-        private int PageCount = 0;  //总页数
+        private int pageCount = 0;  //总页数
         private string paraName = "page";  //传送页面页的参数名称
         private int showPageCount = 11;  //显示页的个数
 
@@ -297,7 +297,7 @@ namespace ZentaRia.Component
             GetUrl();
 
             //总页数
-            PageCount = (RecordCount - 1)/PageSize + 1;
+            pageCount = (RecordCount - 1)/PageSize + 1;
         }
 
 
@@ -407,9 +407,9 @@ namespace ZentaRia.Component
             {
                 endPage = ShowPageCount;
             }
-            if (endPage > PageCount)
+            if (endPage > pageCount)
             {
-                endPage = PageCount;
+                endPage = pageCount;
             }
 
 
@@ -432,10 +432,10 @@ namespace ZentaRia.Component
 
 
             //添加订一页，和尾页
-            if (PageIndex < PageCount)
+            if (PageIndex < pageCount)
             {
                 divTag.Add(CreateATarget(ImgNext, CssNext, PageIndex + 1, "下一页"));
-                divTag.Add(CreateATarget(ImgLast, CssLast, PageCount, "尾页"));
+                divTag.Add(CreateATarget(ImgLast, CssLast, pageCount, "尾页"));
             }
 
             return divTag;
